@@ -40,8 +40,8 @@ namespace RetroLib
         {
             projectpath = projectfile;
             patternspath = patternsdir;
-            clusterspath = Path.Combine(agoradir, "formes\\");
-            eocspath = Path.Combine(agoradir, "blocs\\");
+            clusterspath = Path.Combine(agoradir, "formes/");
+            eocspath = Path.Combine(agoradir, "blocs/");
             resultspath = resultsdir;
         }
 
@@ -236,7 +236,7 @@ namespace RetroLib
             file = fileName;
 
             string filename = fileName;
-            string[] words = filename.Split('.', '\\');
+            string[] words = filename.Split('.', '\\', '/');
 
             str = words.ElementAt(words.Length-2);
             str = str.Substring(5, str.Length - 5);

@@ -159,8 +159,8 @@ namespace RetroLib
             Cluster cluster = null;
 
             string filename = fileIn;
-            string[] words = filename.Split('.', '\\');
-            fileOut = altopath + "\\" + (string)words.ElementAt(words.Length - 2) + ".xml";
+            string[] words = filename.Split('.', '\\', '/');
+            fileOut = altopath + "/" + (string)words.ElementAt(words.Length - 2) + ".xml";
 
             if (!Directory.Exists(altopath))
             {
@@ -210,7 +210,7 @@ namespace RetroLib
                                 }
                                 break;
                             case "mot":
-                                if (content.Length > 0)
+                                if (content.Length > 0 && reader.IsStartElement())
                                     content += " ";
                                 break;
                             case "cc":
@@ -255,8 +255,8 @@ namespace RetroLib
             Cluster cluster = null;
 
             string filename = fileIn;
-            string[] words = filename.Split('.', '\\');
-            fileOut = altopath + "\\" + (string)words.ElementAt(words.Length - 2) + ".xml";
+            string[] words = filename.Split('.', '\\', '/');
+            fileOut = altopath + "/" + (string)words.ElementAt(words.Length - 2) + ".xml";
 
             if (!Directory.Exists(altopath))
             {
@@ -306,7 +306,7 @@ namespace RetroLib
                                 }
                                 break;
                             case "mot":
-                                if (content.Length > 0)
+                                if (content.Length > 0 && reader.IsStartElement())
                                     content += " ";
                                 break;
                             case "cc":

@@ -69,7 +69,7 @@ namespace RetroLib
                 do
                 {
                     fileno++;
-                    fileOut = ptr.patternspath + "\\retro_pattern" + fileno;
+                    fileOut = ptr.patternspath + "/retro_pattern" + fileno;
                 }
                 while (File.Exists(fileOut + ".xml"));
 
@@ -144,7 +144,7 @@ namespace RetroLib
             do
             {
                 fileno++;
-                fileOut = fontpath + "\\retro_pattern" + fileno;
+                fileOut = fontpath + "/retro_pattern" + fileno;
             }
             while (File.Exists(fileOut + ".xml"));
 
