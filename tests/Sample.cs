@@ -12,13 +12,17 @@ namespace RetroTests
     // The example's sample: its formes name the page image relative to the project's root.
     static class Sample
     {
-        public static string Root()
+        // The library reads app.param beside the running executable: here the test host, which
+        // does not run from the test output folder where the build puts app.param.
+        static Sample()
         {
-            // The library reads app.param beside the running executable: here the test host, which
-            // does not run from the test output folder where the build puts app.param.
             string host = Path.GetDirectoryName(Application.ExecutablePath);
             if (host.TrimEnd('/') != AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app.param"), Path.Combine(host, "app.param"), true);
+        }
+
+        public static string Root()
+        {
             DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "RETRO.sln")))
                 dir = dir.Parent;
