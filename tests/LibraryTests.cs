@@ -42,6 +42,29 @@ namespace RetroTests
         }
 
         [Fact]
+        public void AutoTaoKeepsTheRunnerUpWhenABetterPatternFollows()
+        {
+            string patterns = Sample.TempDir();
+            DocLab doc = Sample.Load(patterns);
+            Pattern a = new Pattern(Path.Combine(Sample.Root(), "001_RetroLib/example/sample/patterns/retro_pattern1.xml"));
+
+            // X: the A pattern with a few pixels of one row inverted, compared first
+            byte[] bmp = File.ReadAllBytes(a.filesname + ".bmp");
+            for (int i = 1078 + 12 * 24; i < 1078 + 12 * 24 + 6; i++)
+                bmp[i] ^= 0xFF;
+            File.WriteAllBytes(Path.Combine(patterns, "x.bmp"), bmp);
+            File.WriteAllText(Path.Combine(patterns, "x.xml"), "<Pattern><Label ascii=\"X\"/><Description comment=\"\" height=\"32\" width=\"22\"/></Pattern>");
+            doc.ptrOnPatterns.Add(new Pattern(Path.Combine(patterns, "x.xml")));
+            doc.ptrOnPatterns.Add(a);
+            doc.autoTao();
+
+            Cluster c = doc.getCluster(1);
+            Assert.Equal("A", c.label);
+            Assert.Equal("X", c.possible_label);
+            Assert.True(c.confidence_p_label > 0.8 && c.confidence_p_label < c.confidence_rate, c.confidence_p_label + " " + c.confidence_rate);
+        }
+
+        [Fact]
         public void CompareToPatternScoresItsOwnGlyphHighestAndAMissingImageMinusOne()
         {
             DocLab doc = Sample.Load();

@@ -67,7 +67,7 @@ namespace RetroLib
                 if (clus != null)
                 {
                     shapeNumber += clus.shapenumber;
-                    if (shapeNumber > 0)
+                    if (clus.shapenumber > 0)
                         clusters.Add(clus);
                 }
             }
@@ -90,7 +90,7 @@ namespace RetroLib
             }
             while ((cluster.cluster_no != noc) && (i < clusters.Count));
 
-            return cluster;
+            return (cluster.cluster_no == noc) ? cluster : null;
         }
 
 
@@ -128,8 +128,8 @@ namespace RetroLib
                 {
                     modelimage = cluster.modelshape.GetImage(0, 0);
 
-                    modelimage = filter00.Apply(modelimage);
-                    modelimage = filter0.Apply(modelimage); 
+                    using (Bitmap loaded = modelimage) modelimage = filter00.Apply(loaded);
+                    using (Bitmap gray = modelimage) modelimage = filter0.Apply(gray);
 
                     similarity[0] = 0.0;
                     similarity[1] = 0.0;
@@ -147,15 +147,16 @@ namespace RetroLib
                         float scale2 = Math.Min(((float)modelimage.Width / (float)patimage.Width), ((float)modelimage.Height / (float)patimage.Height));
                         ResizeNearestNeighbor fresize1 = new ResizeNearestNeighbor((int)(patimage.Width * scale2), (int)(patimage.Height * scale2));
               
-                        patimage = ((AForge.Imaging.Filters.FilterColorToGray)filter00).Apply(patimage);
-                        patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(patimage);
-                        patimage = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(patimage);
+                        using (Bitmap loaded = patimage) patimage = ((AForge.Imaging.Filters.FilterColorToGray)filter00).Apply(loaded);
+                        using (Bitmap gray = patimage) patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(gray);
+                        using (Bitmap binary = patimage) patimage = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(binary);
                         
                         if (patimage != null)
                         {
                             comparator = new CompareG(patimage);
-                            ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage);
+                            ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage).Dispose();
                             simval = comparator.Similarity;
+                            patimage.Dispose();
                         }
                         else
                             simval = 0.0;
@@ -165,12 +166,18 @@ namespace RetroLib
                             nbderesseml++;
                             if (simval > similarity[0])
                             {
+                                similarity[2] = similarity[1];
+                                labeltmp[2] = labeltmp[1];
+                                similarity[1] = similarity[0];
+                                labeltmp[1] = labeltmp[0];
                                 similarity[0] = simval;
                                 labeltmp[0] = (Pattern)ptrOnPatterns[j];
                             }
                             else
                                 if (simval > similarity[1])
                                 {
+                                    similarity[2] = similarity[1];
+                                    labeltmp[2] = labeltmp[1];
                                     similarity[1] = simval;
                                     labeltmp[1] = (Pattern)ptrOnPatterns[j];
                                 }
@@ -197,11 +204,12 @@ namespace RetroLib
                             cluster.possible_label = labeltmp[1].label;
                         }
                     }
-                    if (similarity[0] > cluster.confidence_p_label)
+                    else if (similarity[0] > cluster.confidence_p_label)
                     {
                         cluster.confidence_p_label = similarity[0];
                         cluster.possible_label = labeltmp[0].label;
                     }
+                    modelimage.Dispose();
                 }
             }
             mf.Close();
@@ -285,13 +293,13 @@ namespace RetroLib
                 CompareG comparator;
                 SISThreshold filter0 = new SISThreshold();
 
-                patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(patimage);
-                modelimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(modelimage);
+                using (Bitmap loaded = patimage) patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(loaded);
+                using (Bitmap model = modelimage) modelimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(model);
   
                 if (patimage != null)
                 {
                     comparator = new CompareG(patimage);
-                    ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage);
+                    ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage).Dispose();
                     similarity = comparator.Similarity;
                 }
             }

@@ -141,6 +141,7 @@ namespace RetroLib
                 }
                 catch
                 {
+                    MessageBox.Show("Problem when reading parameters", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 finally
                 {
@@ -218,7 +219,7 @@ namespace RetroLib
                                 {
                                     cluster_no = Convert.ToInt32(reader.GetAttribute("value"));
                                     cluster = ptrdoc.getCluster(cluster_no);
-                                    if (cluster.label != "[" + Convert.ToString(cluster.cluster_no) + "]")
+                                    if (cluster != null && cluster.label != "[" + Convert.ToString(cluster.cluster_no) + "]")
                                     {
                                         content += cluster.label;
                                         totalShapeNumber++;
@@ -314,7 +315,7 @@ namespace RetroLib
                                 {
                                     cluster_no = Convert.ToInt32(reader.GetAttribute("value"));
                                     cluster = ptrdoc.getCluster(cluster_no);
-                                    if (cluster.label != "[" + Convert.ToString(cluster.cluster_no) + "]")
+                                    if (cluster != null && cluster.label != "[" + Convert.ToString(cluster.cluster_no) + "]")
                                     {
                                         content += cluster.label;
                                         totalShapeNumber++;

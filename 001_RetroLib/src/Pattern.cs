@@ -55,6 +55,7 @@ namespace RetroLib
 				}
 				catch
 				{
+					MessageBox.Show("Problem when reading pattern files","Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 				finally
 				{

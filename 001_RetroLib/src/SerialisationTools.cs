@@ -9,19 +9,30 @@ namespace RetroLib
         static public void Serialisation(string nomDuFichier, object o)
         {
             FileStream fs = new FileStream(nomDuFichier, FileMode.Create);
-            BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(fs, o);
-            fs.Close();
+            try
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                bf.Serialize(fs, o);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
 
 
         static public object Deserialisation(string nomDuFichier)
         {
             FileStream fs = new FileStream(nomDuFichier, FileMode.Open);
-            BinaryFormatter bf = new BinaryFormatter();
-            object o = bf.Deserialize(fs);
-            fs.Close();
-            return (o);
+            try
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                return (bf.Deserialize(fs));
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
     }
 

@@ -27,7 +27,7 @@ namespace RetroLib
         {
             string[] elements;
 
-            elements = textline.Split('\t',' ');
+            elements = textline.Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
             imgfile = (string)elements[0];
             x1 = Convert.ToInt32((string)elements[1]);
             y1 = Convert.ToInt32((string)elements[2]);
@@ -116,6 +116,8 @@ namespace RetroLib
                 if (pat != null)
                     ptr.ptrOnPatterns.Add(pat);
             }
+            OKCancelDlg.Dispose();
+            shape.Dispose();
 
             return;
         }
@@ -209,19 +211,19 @@ namespace RetroLib
                 }
 
                 fcrop = new Crop(new Rectangle(x1, y1, x2 - x1 + 1, y2 - y1 + 1));
-                image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fcrop).Apply(image);
+                using (Bitmap loaded = image) image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fcrop).Apply(loaded);
 
                 if ((height != 0) || (width != 0))
                 {
                     float scale = 1.0f;
                     scale = Math.Min(((float)width / (float)image.Width), ((float)height / (float)image.Height));
                     fresize1 = new ResizeNearestNeighbor((int)(image.Width * scale), (int)(image.Height * scale));
-                    image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(image);
+                    using (Bitmap cropped = image) image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(cropped);
                 }
             }
             catch
             {
-                image = new Bitmap(height, width);
+                image = new Bitmap(width, height);
             }
 
             return (image);

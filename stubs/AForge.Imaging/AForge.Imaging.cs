@@ -10,7 +10,8 @@ namespace AForge.Imaging
 {
     public static class Image
     {
-        // Leaves 24bpp RGB and 8bpp gray images as they are, puts a 24bpp RGB copy in place of any other.
+        // Leaves 24bpp RGB and 8bpp gray images as they are, puts a 24bpp RGB copy in place of any other
+        // and disposes that other.
         public static void FormatImage(ref Bitmap image)
         {
             if (image.PixelFormat == PixelFormat.Format24bppRgb || IsGrayscale(image))
@@ -18,6 +19,7 @@ namespace AForge.Imaging
             Bitmap copy = new Bitmap(image.Width, image.Height, PixelFormat.Format24bppRgb);
             using (Graphics g = Graphics.FromImage(copy))
                 g.DrawImage(image, 0, 0, image.Width, image.Height);
+            image.Dispose();
             image = copy;
         }
 
