@@ -46,7 +46,7 @@ namespace RetroTests
         {
             string patterns = Sample.TempDir();
             DocLab doc = Sample.Load(patterns);
-            Pattern a = new Pattern(Path.Combine(Sample.Root(), "001_RetroLib/example/sample/patterns/retro_pattern1.xml"));
+            Pattern a = new Pattern(Path.Combine(Sample.Root(), "RetroLib/example/sample/patterns/retro_pattern1.xml"));
 
             // X: the A pattern with a few pixels of one row inverted, compared first
             byte[] bmp = File.ReadAllBytes(a.filesname + ".bmp");

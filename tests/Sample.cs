@@ -39,7 +39,7 @@ namespace RetroTests
 
         public static DocLab Load(string patternsdir = null)
         {
-            string sample = Path.Combine(Root(), "001_RetroLib/example/sample");
+            string sample = Path.Combine(Root(), "RetroLib/example/sample");
             DocLab doc = new DocLab(Path.Combine(TempDir(), "sample.retro"), Path.Combine(sample, "agora"), patternsdir ?? Path.Combine(sample, "patterns"), TempDir());
             doc.LoadClusters(new DirectoryInfo(doc.clusterspath));
             doc.ptrOnPatterns = new ArrayList();
