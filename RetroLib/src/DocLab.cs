@@ -49,7 +49,7 @@ namespace RetroLib
         {
             int shapeNumber = 0;
             String filename;
-            Cluster clus = null; ;
+            Cluster clus = null;
 
             clusters = new ArrayList();
 
@@ -147,14 +147,14 @@ namespace RetroLib
                         float scale2 = Math.Min(((float)modelimage.Width / (float)patimage.Width), ((float)modelimage.Height / (float)patimage.Height));
                         ResizeNearestNeighbor fresize1 = new ResizeNearestNeighbor((int)(patimage.Width * scale2), (int)(patimage.Height * scale2));
               
-                        using (Bitmap loaded = patimage) patimage = ((AForge.Imaging.Filters.FilterColorToGray)filter00).Apply(loaded);
-                        using (Bitmap gray = patimage) patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(gray);
-                        using (Bitmap binary = patimage) patimage = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(binary);
+                        using (Bitmap loaded = patimage) patimage = filter00.Apply(loaded);
+                        using (Bitmap gray = patimage) patimage = filter0.Apply(gray);
+                        using (Bitmap binary = patimage) patimage = fresize1.Apply(binary);
                         
                         if (patimage != null)
                         {
                             comparator = new CompareG(patimage);
-                            ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage).Dispose();
+                            comparator.Apply(modelimage).Dispose();
                             simval = comparator.Similarity;
                             patimage.Dispose();
                         }
@@ -238,13 +238,12 @@ namespace RetroLib
         #region cluster
         public Cluster(String fileName)
         {
-            int l = 1; ;
+            int l = 1;
             string str = null;
 
             file = fileName;
 
-            string filename = fileName;
-            string[] words = filename.Split('.', '\\', '/');
+            string[] words = fileName.Split('.', '\\', '/');
 
             str = words.ElementAt(words.Length-2);
             str = str.Substring(5, str.Length - 5);
@@ -293,13 +292,13 @@ namespace RetroLib
                 CompareG comparator;
                 SISThreshold filter0 = new SISThreshold();
 
-                using (Bitmap loaded = patimage) patimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(loaded);
-                using (Bitmap model = modelimage) modelimage = ((AForge.Imaging.Filters.FilterGrayToGrayPartial)filter0).Apply(model);
+                using (Bitmap loaded = patimage) patimage = filter0.Apply(loaded);
+                using (Bitmap model = modelimage) modelimage = filter0.Apply(model);
   
                 if (patimage != null)
                 {
                     comparator = new CompareG(patimage);
-                    ((AForge.Imaging.Filters.FilterAnyToAny)comparator).Apply(modelimage).Dispose();
+                    comparator.Apply(modelimage).Dispose();
                     similarity = comparator.Similarity;
                 }
             }

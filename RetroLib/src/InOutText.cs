@@ -159,9 +159,8 @@ namespace RetroLib
             string fileOut, content = "";
             Cluster cluster = null;
 
-            string filename = fileIn;
-            string[] words = filename.Split('.', '\\', '/');
-            fileOut = altopath + "/" + (string)words.ElementAt(words.Length - 2) + ".xml";
+            string[] words = fileIn.Split('.', '\\', '/');
+            fileOut = altopath + "/" + words.ElementAt(words.Length - 2) + ".xml";
 
             if (!Directory.Exists(altopath))
             {
@@ -255,9 +254,8 @@ namespace RetroLib
             string fileOut, content = "";
             Cluster cluster = null;
 
-            string filename = fileIn;
-            string[] words = filename.Split('.', '\\', '/');
-            fileOut = altopath + "/" + (string)words.ElementAt(words.Length - 2) + ".xml";
+            string[] words = fileIn.Split('.', '\\', '/');
+            fileOut = altopath + "/" + words.ElementAt(words.Length - 2) + ".xml";
 
             if (!Directory.Exists(altopath))
             {

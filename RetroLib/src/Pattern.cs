@@ -17,11 +17,11 @@ namespace RetroLib
 		#region pattern
 		public Pattern(String fileName)
 		{
-			String patfileName = string.Copy(fileName);
+			String patfileName = fileName;
 			FileStream fs = null;
 			XmlTextReader reader = null;
 			patfileName = patfileName.Remove(patfileName.Length-4);
-			filesname = string.Copy(patfileName);
+			filesname = patfileName;
 			patfileName += ".bmp";
 			if(File.Exists(patfileName))
 			{

@@ -28,11 +28,11 @@ namespace RetroLib
             string[] elements;
 
             elements = textline.Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            imgfile = (string)elements[0];
-            x1 = Convert.ToInt32((string)elements[1]);
-            y1 = Convert.ToInt32((string)elements[2]);
-            x2 = Convert.ToInt32((string)elements[3]);
-            y2 = Convert.ToInt32((string)elements[4]);
+            imgfile = elements[0];
+            x1 = Convert.ToInt32(elements[1]);
+            y1 = Convert.ToInt32(elements[2]);
+            x2 = Convert.ToInt32(elements[3]);
+            y2 = Convert.ToInt32(elements[4]);
             return;
         }
 
@@ -55,7 +55,7 @@ namespace RetroLib
 
             float scale2 = Math.Min(((float)OKCancelDlg.ppictureBox.Width / (float)original.Width), ((float)OKCancelDlg.ppictureBox.Height / (float)original.Height));
             fresize1 = new ResizeNearestNeighbor((int)(original.Width * scale2), (int)(original.Height * scale2));
-            shape = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(original);
+            shape = fresize1.Apply(original);
             OKCancelDlg.ppictureBox.Image = shape;
             OKCancelDlg.sizeLabel.Text = Convert.ToString(original.Width) + "," + Convert.ToString(original.Height);
 
@@ -211,14 +211,13 @@ namespace RetroLib
                 }
 
                 fcrop = new Crop(new Rectangle(x1, y1, x2 - x1 + 1, y2 - y1 + 1));
-                using (Bitmap loaded = image) image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fcrop).Apply(loaded);
+                using (Bitmap loaded = image) image = fcrop.Apply(loaded);
 
                 if ((height != 0) || (width != 0))
                 {
-                    float scale = 1.0f;
-                    scale = Math.Min(((float)width / (float)image.Width), ((float)height / (float)image.Height));
+                    float scale = Math.Min(((float)width / (float)image.Width), ((float)height / (float)image.Height));
                     fresize1 = new ResizeNearestNeighbor((int)(image.Width * scale), (int)(image.Height * scale));
-                    using (Bitmap cropped = image) image = ((AForge.Imaging.Filters.FilterAnyToAnyNew)fresize1).Apply(cropped);
+                    using (Bitmap cropped = image) image = fresize1.Apply(cropped);
                 }
             }
             catch
