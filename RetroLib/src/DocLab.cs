@@ -96,7 +96,7 @@ namespace RetroLib
 
         public void autoTao()
         {
-            int i = 0, j = 0, nbderesseml = 0;
+            int i = 0, j = 0, nbsimilar = 0;
             Cluster cluster = null;
             Pattern pat;
             double[] similarity = new double[3];
@@ -104,15 +104,15 @@ namespace RetroLib
             double simval;
             Bitmap modelimage = null;
             Bitmap patimage = null;
-            SISThreshold filter0 = new SISThreshold();
-            Grayscale filter00 = new Grayscale(0.2125, 0.7154, 0.0721);
+            SISThreshold fsisthreshold = new SISThreshold();
+            Grayscale fgrayscale = new Grayscale(0.2125, 0.7154, 0.0721);
             CompareG comparator;
 
             string params_file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "app.param");
-            double deresseml_threshold;
+            double similarity_threshold;
             int stopcluster;
 
-            deresseml_threshold = Convert.ToDouble(InOutText.Instance().Getparam("shapesimilarity_ocr", params_file));
+            similarity_threshold = Convert.ToDouble(InOutText.Instance().Getparam("shapesimilarity_ocr", params_file));
             stopcluster = Convert.ToInt32(InOutText.Instance().Getparam("stopcluster", params_file));
 
             MsgForm mf = new MsgForm();
@@ -128,8 +128,8 @@ namespace RetroLib
                 {
                     modelimage = cluster.modelshape.GetImage(0, 0);
 
-                    using (Bitmap loaded = modelimage) modelimage = filter00.Apply(loaded);
-                    using (Bitmap gray = modelimage) modelimage = filter0.Apply(gray);
+                    using (Bitmap loaded = modelimage) modelimage = fgrayscale.Apply(loaded);
+                    using (Bitmap gray = modelimage) modelimage = fsisthreshold.Apply(gray);
 
                     similarity[0] = 0.0;
                     similarity[1] = 0.0;
@@ -144,12 +144,12 @@ namespace RetroLib
                         patimage = Bitmap.FromFile(pat.filesname + ".bmp") as Bitmap;
                         AForge.Imaging.Image.FormatImage(ref patimage);
                         
-                        float scale2 = Math.Min(((float)modelimage.Width / (float)patimage.Width), ((float)modelimage.Height / (float)patimage.Height));
-                        ResizeNearestNeighbor fresize1 = new ResizeNearestNeighbor((int)(patimage.Width * scale2), (int)(patimage.Height * scale2));
+                        float scale = Math.Min(((float)modelimage.Width / patimage.Width), ((float)modelimage.Height / patimage.Height));
+                        ResizeNearestNeighbor fresize = new ResizeNearestNeighbor((int)(patimage.Width * scale), (int)(patimage.Height * scale));
               
-                        using (Bitmap loaded = patimage) patimage = filter00.Apply(loaded);
-                        using (Bitmap gray = patimage) patimage = filter0.Apply(gray);
-                        using (Bitmap binary = patimage) patimage = fresize1.Apply(binary);
+                        using (Bitmap loaded = patimage) patimage = fgrayscale.Apply(loaded);
+                        using (Bitmap gray = patimage) patimage = fsisthreshold.Apply(gray);
+                        using (Bitmap binary = patimage) patimage = fresize.Apply(binary);
                         
                         if (patimage != null)
                         {
@@ -161,9 +161,9 @@ namespace RetroLib
                         else
                             simval = 0.0;
 
-                        if (simval > deresseml_threshold)
+                        if (simval > similarity_threshold)
                         {
-                            nbderesseml++;
+                            nbsimilar++;
                             if (simval > similarity[0])
                             {
                                 similarity[2] = similarity[1];
@@ -290,10 +290,10 @@ namespace RetroLib
                 patimage = Bitmap.FromFile(pat.filesname + ".bmp") as Bitmap;
                 modelimage = modelshape.GetImage(patimage.Height, patimage.Width);
                 CompareG comparator;
-                SISThreshold filter0 = new SISThreshold();
+                SISThreshold fsisthreshold = new SISThreshold();
 
-                using (Bitmap loaded = patimage) patimage = filter0.Apply(loaded);
-                using (Bitmap model = modelimage) modelimage = filter0.Apply(model);
+                using (Bitmap loaded = patimage) patimage = fsisthreshold.Apply(loaded);
+                using (Bitmap model = modelimage) modelimage = fsisthreshold.Apply(model);
   
                 if (patimage != null)
                 {

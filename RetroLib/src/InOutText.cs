@@ -247,7 +247,7 @@ namespace RetroLib
             return (totalShapeNumber);
         }
 
-                 public long GenerateTeiRBlock(string fileIn, string altopath, DocLab ptrdoc)
+        public long GenerateTeiRBlock(string fileIn, string teipath, DocLab ptrdoc)
         {
             long cluster_no=0;
             int totalShapeNumber = 0;
@@ -255,11 +255,11 @@ namespace RetroLib
             Cluster cluster = null;
 
             string[] words = fileIn.Split('.', '\\', '/');
-            fileOut = altopath + "/" + words.ElementAt(words.Length - 2) + ".xml";
+            fileOut = teipath + "/" + words.ElementAt(words.Length - 2) + ".xml";
 
-            if (!Directory.Exists(altopath))
+            if (!Directory.Exists(teipath))
             {
-                Directory.CreateDirectory(altopath);
+                Directory.CreateDirectory(teipath);
             }
 
             if (File.Exists(fileIn))

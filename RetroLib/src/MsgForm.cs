@@ -6,7 +6,7 @@ namespace RetroLib
 {
 	public class MsgForm : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label labelLabel;
+		private System.Windows.Forms.Label workingLabel;
 		public System.Windows.Forms.Label clusterNbLabel;
 		/// <summary>
 		/// Variable nécessaire au concepteur.
@@ -43,18 +43,18 @@ namespace RetroLib
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.labelLabel = new System.Windows.Forms.Label();
+            this.workingLabel = new System.Windows.Forms.Label();
             this.clusterNbLabel = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // labelLabel
+            // workingLabel
             // 
-            this.labelLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.labelLabel.Location = new System.Drawing.Point(40, 26);
-            this.labelLabel.Name = "labelLabel";
-            this.labelLabel.Size = new System.Drawing.Size(140, 45);
-            this.labelLabel.TabIndex = 3;
-            this.labelLabel.Text = "Working...";
+            this.workingLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.workingLabel.Location = new System.Drawing.Point(40, 26);
+            this.workingLabel.Name = "workingLabel";
+            this.workingLabel.Size = new System.Drawing.Size(140, 45);
+            this.workingLabel.TabIndex = 3;
+            this.workingLabel.Text = "Working...";
             // 
             // clusterNbLabel
             // 
@@ -70,7 +70,7 @@ namespace RetroLib
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(214, 150);
             this.Controls.Add(this.clusterNbLabel);
-            this.Controls.Add(this.labelLabel);
+            this.Controls.Add(this.workingLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -41,7 +41,7 @@ namespace RetroLib
             string params_file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "app.param");
             Bitmap original, shape;
             string fileOut = null;
-            FilterResize fresize1 = null;
+            FilterResize fresize = null;
 
             int psize;
             int pformat;
@@ -53,9 +53,9 @@ namespace RetroLib
 
             AddPatternForm OKCancelDlg = new AddPatternForm();
 
-            float scale2 = Math.Min(((float)OKCancelDlg.ppictureBox.Width / (float)original.Width), ((float)OKCancelDlg.ppictureBox.Height / (float)original.Height));
-            fresize1 = new ResizeNearestNeighbor((int)(original.Width * scale2), (int)(original.Height * scale2));
-            shape = fresize1.Apply(original);
+            float scale = Math.Min(((float)OKCancelDlg.ppictureBox.Width / original.Width), ((float)OKCancelDlg.ppictureBox.Height / original.Height));
+            fresize = new ResizeNearestNeighbor((int)(original.Width * scale), (int)(original.Height * scale));
+            shape = fresize.Apply(original);
             OKCancelDlg.ppictureBox.Image = shape;
             OKCancelDlg.sizeLabel.Text = Convert.ToString(original.Width) + "," + Convert.ToString(original.Height);
 
@@ -95,14 +95,14 @@ namespace RetroLib
                 /* appliquer le filtrage sur l'image */
                 if (original.PixelFormat != System.Drawing.Imaging.PixelFormat.Format8bppIndexed)
                 {
-                    Grayscale filter00 = new Grayscale(0.2125, 0.7154, 0.0721);
-                    original = filter00.Apply(original);
+                    Grayscale fgrayscale = new Grayscale(0.2125, 0.7154, 0.0721);
+                    original = fgrayscale.Apply(original);
                 }
 
                 if (pformat == 1)
                 {
-                    SISThreshold filter1 = new SISThreshold();
-                    original = filter1.Apply(original);
+                    SISThreshold fsisthreshold = new SISThreshold();
+                    original = fsisthreshold.Apply(original);
                 }
                 if (pformat > 24)
                 {
@@ -181,7 +181,7 @@ namespace RetroLib
         public System.Drawing.Bitmap GetImage(int height, int width)
         {
             Bitmap image = null;
-            FilterResize fresize1 = null;
+            FilterResize fresize = null;
             Crop fcrop = null;
 
             try
@@ -215,9 +215,9 @@ namespace RetroLib
 
                 if ((height != 0) || (width != 0))
                 {
-                    float scale = Math.Min(((float)width / (float)image.Width), ((float)height / (float)image.Height));
-                    fresize1 = new ResizeNearestNeighbor((int)(image.Width * scale), (int)(image.Height * scale));
-                    using (Bitmap cropped = image) image = fresize1.Apply(cropped);
+                    float scale = Math.Min(((float)width / image.Width), ((float)height / image.Height));
+                    fresize = new ResizeNearestNeighbor((int)(image.Width * scale), (int)(image.Height * scale));
+                    using (Bitmap cropped = image) image = fresize.Apply(cropped);
                 }
             }
             catch
